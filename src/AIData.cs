@@ -23,10 +23,17 @@ public partial class AIData : MonoBehaviour {
     public List<Vector3> AIData3_Snow;
     public List<Vector3> AIData4_Snow;
     /// <summary>
-    /// Unity does not serialize Dictionary fields, so these stay null unless filled at runtime.
+    /// Unity does not serialize Dictionary fields, so Awake fills these at runtime from the lists above, keyed by track name.
     /// </summary>
     public Dictionary<string, List<Vector3>> VecDic1;
     public Dictionary<string, List<Vector3>> VecDic2;
     public Dictionary<string, List<Vector3>> VecDic3;
     public Dictionary<string, List<Vector3>> VecDic4;
+    void Awake()
+    {
+        VecDic1 = new Dictionary<string, List<Vector3>> { { "City", AIData1_City }, { "F1", AIData1_F1 }, { "Dirt", AIData1_Dirt }, { "Snow", AIData1_Snow } };
+        VecDic2 = new Dictionary<string, List<Vector3>> { { "City", AIData2_City }, { "F1", AIData2_F1 }, { "Dirt", AIData2_Dirt }, { "Snow", AIData2_Snow } };
+        VecDic3 = new Dictionary<string, List<Vector3>> { { "City", AIData3_City }, { "F1", AIData3_F1 }, { "Dirt", AIData3_Dirt }, { "Snow", AIData3_Snow } };
+        VecDic4 = new Dictionary<string, List<Vector3>> { { "City", AIData4_City }, { "F1", AIData4_F1 }, { "Dirt", AIData4_Dirt }, { "Snow", AIData4_Snow } };
+    }
 }

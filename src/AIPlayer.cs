@@ -7,11 +7,6 @@ public partial class AIPlayer : MonoBehaviour
     public GameObject Manager;
     public SpeedState CarSpeedState;
     public GameObject CarMusic;
-    public enum SpeedState
-    {
-        Up,
-        Down
-    }
     public GameObject DriftMusic;
     public Texture[] LeftAnim;
     public Texture[] RightAnim;
@@ -70,5 +65,12 @@ public partial class AIPlayer : MonoBehaviour
         DataManager = GameObject.FindGameObjectWithTag("DataStack");
        // Holds the shared TrailSpeeds list, not a copy.
        mySpeeds = DataManager.GetComponent<TheDataStack>().TrailSpeeds;
+    }
+    void Start()
+    {
+        // Once every Awake has run: the path of this opponent's number (its name's last digit) on the chosen track.
+        Dictionary<string, List<Vector3>>[] VecDics = { AIDataSource.VecDic1, AIDataSource.VecDic2, AIDataSource.VecDic3, AIDataSource.VecDic4 };
+        string[] TrackNames = { "City", "F1", "Dirt", "Snow" };
+        myPoints = VecDics[int.Parse(gameObject.name.Substring(gameObject.name.Length - 1)) - 1][TrackNames[PlayerPrefs.GetInt("MyTrackState")]];
     }
 }

@@ -20,7 +20,8 @@ public class GamePlaySceneManager : MonoBehaviour {
 		// The manager survives the scene change, so RankList is still there in FinalScene.
 		DontDestroyOnLoad(gameObject);
 		RankList = new List<string>();
-		
+		CarPlayer = GameObject.FindGameObjectWithTag("MyOwnCar");
+		StartCoroutine(StartNow(3));
 	}
 	
 	/// <summary>

@@ -209,8 +209,7 @@ public class PlayerCarScript : MonoBehaviour {
 			  if(TimeWait == 0){
 				// jc exists only on Android. On other platforms only the manager is told.
 				if(jc != null){
-						// The cast applies before the multiply, so 12.7 s gives 12000.
-						int milliseconds= (int)TimePassed * 1000;
+						int milliseconds= (int)(TimePassed * 1000);
 				  		 int x = PlayerPrefs.GetInt("MyTrackState"); 
 						  if(x == 0)
 				  			jc.CallStatic("pushAccomplishments",milliseconds,"LEVEL_1");
