@@ -258,7 +258,7 @@ public static class Scenes {
 			Box(Make("ABS" + i, Checkpoints[2 * i - 1].x, 0.5f, Checkpoints[2 * i - 1].z, null, "ABSCollider"), 2, 2, 2);
 		Box(Make("Traction", 10, 0.5f, 10, null, "TractionCollider"), 2, 2, 2);
 		Make<FPSCounter>("FPSCounter");
-		Make<PivotRotation>("Pivot", 10, 0, 6);
+		Make<PivotRotation>("Pivot", 10, 0, 6).rotationSpeed = 30;
 	}
 
 	static void Results() {
