@@ -145,9 +145,9 @@ namespace UnityEngine {
 					b.started = true;
 					Call(b, "Start");
 				}
-			foreach (GameObject o in objects)
-				if (o.activeInHierarchy && o.GetComponent<Animator>() != null && o.GetComponent<Animator>().enabled)
-					o.GetComponent<Animator>().time += Time.deltaTime;
+			foreach (Animator a in All<Animator>())
+				if (a.enabled)
+					a.time += Time.deltaTime;
 			foreach (MonoBehaviour b in Live())
 				if (b.started)
 					Call(b, "Update");
