@@ -220,13 +220,16 @@ public static class Scenes {
 		GameObject end = Make("EndDest", 12, 0.5f, 1);
 		PlayerCarScript player = Box(Panel("MyPlayer", 10, 0.5f, 2, "Blank"), 0.5f, 0.5f, 0.5f).AddComponent<PlayerCarScript>();
 		player.gameObject.tag = "MyOwnCar";
-		player.Cars = Textures("Car", 4);
-		player.LeftAnim_SUV = Textures("LeftSUV", 3);
-		player.RightAnim_SUV = Textures("RightSUV", 3);
-		player.LeftAnim_F1 = Textures("LeftF1", 3);
-		player.RightAnim_F1 = Textures("RightF1", 3);
-		player.LeftAnim_Moto = Textures("LeftMoto", 3);
-		player.RightAnim_Moto = Textures("RightMoto", 3);
+		// Every car draws on the same art.
+		Texture[] cars = Textures("Car", 4), leftSUV = Textures("LeftSUV", 3), rightSUV = Textures("RightSUV", 3);
+		Texture[] leftF1 = Textures("LeftF1", 3), rightF1 = Textures("RightF1", 3), leftMoto = Textures("LeftMoto", 3), rightMoto = Textures("RightMoto", 3);
+		player.Cars = cars;
+		player.LeftAnim_SUV = leftSUV;
+		player.RightAnim_SUV = rightSUV;
+		player.LeftAnim_F1 = leftF1;
+		player.RightAnim_F1 = rightF1;
+		player.LeftAnim_Moto = leftMoto;
+		player.RightAnim_Moto = rightMoto;
 		player.CarMusic = Sound("CarMusic");
 		player.DriftMusic = Sound("DriftMusic");
 		player.EndDest = end;
@@ -234,21 +237,23 @@ public static class Scenes {
 		player.ABSButton = Box(Panel("ABSButton", 22, 1, 5, "ABS"), 2, 0.1f, 2);
 		player.TractionButton = Box(Panel("TractionButton", 22, 1, 8, "Traction"), 2, 0.1f, 2);
 		AIData data = Make<AIData>("AIData");
-		for (int n = 1; n <= 4; n++)
+		List<Vector3>[] paths = new List<Vector3>[5];
+		for (int n = 1; n <= 4; n++) {
+			paths[n] = Path(n);
 			foreach (string name in Tracks)
-				typeof(AIData).GetField("AIData" + n + "_" + name).SetValue(data, Path(n));
+				typeof(AIData).GetField("AIData" + n + "_" + name).SetValue(data, paths[n]);
+		}
 		for (int n = 1; n <= 3; n++) {
-			Vector3 start = Path(n)[0];
-			AIPlayer opponent = Box(Panel("Opponent" + n, start.x, 0.5f, start.z, "Blank"), 0.5f, 0.5f, 0.5f).AddComponent<AIPlayer>();
+			AIPlayer opponent = Box(Panel("Opponent" + n, paths[n][0].x, 0.5f, paths[n][0].z, "Blank"), 0.5f, 0.5f, 0.5f).AddComponent<AIPlayer>();
 			opponent.Manager = manager.gameObject;
 			opponent.AIDataSource = data;
-			opponent.Cars = Textures("Car", 4);
-			opponent.LeftAnim = Textures("LeftSUV", 3);
-			opponent.RightAnim = Textures("RightSUV", 3);
-			opponent.LeftAnim_F1 = Textures("LeftF1", 3);
-			opponent.RightAnim_F1 = Textures("RightF1", 3);
-			opponent.LeftAnim_Moto = Textures("LeftMoto", 3);
-			opponent.RightAnim_Moto = Textures("RightMoto", 3);
+			opponent.Cars = cars;
+			opponent.LeftAnim = leftSUV;
+			opponent.RightAnim = rightSUV;
+			opponent.LeftAnim_F1 = leftF1;
+			opponent.RightAnim_F1 = rightF1;
+			opponent.LeftAnim_Moto = leftMoto;
+			opponent.RightAnim_Moto = rightMoto;
 			opponent.CarMusic = Sound("CarMusic" + n);
 			opponent.DriftMusic = Sound("DriftMusic" + n);
 			opponent.EndDest = end;
