@@ -204,11 +204,17 @@ public static class Scenes {
 		}
 	}
 
-	// An opponent's path: two laps through the checkpoints, its number times 0.3 in from them.
+	// An opponent's path: two laps through the checkpoints, its number times 0.3 in from them, with
+	// a point every quarter unit along it, as a traced route has.
 	static List<Vector3> Path(int number) {
 		List<Vector3> path = new List<Vector3>();
+		Vector3[] corners = new Vector3[17];
 		for (int i = 0; i <= 16; i++)
-			path.Add(Checkpoints[i % 8] + (new Vector3(10, 0, 6) - Checkpoints[i % 8]).normalized * 0.3f * number);
+			corners[i] = Checkpoints[i % 8] + (new Vector3(10, 0, 6) - Checkpoints[i % 8]).normalized * 0.3f * number;
+		for (int i = 0; i < 16; i++)
+			for (float along = 0; along < Vector3.Distance(corners[i], corners[i + 1]); along += 0.25f)
+				path.Add(corners[i] + (corners[i + 1] - corners[i]).normalized * along);
+		path.Add(corners[16]);
 		return path;
 	}
 

@@ -39,7 +39,7 @@ public class MenuTests : Play {
 		ToRace();
 		Assert.True(Get<AudioSource>("GamePlaySound").isPlaying);
 		Assert.False(Get<AudioSource>("Menu_Sound").isPlaying);
-		Until(() => Level == "FinalScene", 60);
+		Until(() => Level == "FinalScene", 80);
 		Do("tap FinishButton", "wait 0.1");
 		Assert.Equal("1_MainMenu", Level);
 		Assert.Single(GameObject.FindGameObjectsWithTag("BackGroundSound"));
@@ -96,7 +96,7 @@ public class MenuTests : Play {
 	[InlineData("2_Select", "1_MainMenu", "tap PlayButton")]
 	[InlineData("4_TraceTutorial", "2_Select", "tap HowToPlay")]
 	[InlineData("TracingRoute_City", "2_Select", "tap PlayButton", "tap ProceedButton", "tap NextButton")]
-	[InlineData("FinalScene", "1_MainMenu", "tap PlayButton", "tap ProceedButton", "tap NextButton", "drag 1 2 3 4 5 6 7 8 1", "up", "tap ConfirmButton", "tap BackGround", "wait 30")]
+	[InlineData("FinalScene", "1_MainMenu", "tap PlayButton", "tap ProceedButton", "tap NextButton", "drag 1 2 3 4 5 6 7 8 1", "up", "tap ConfirmButton", "tap BackGround", "wait 70")]
 	public void EscapeGoesBack(string from, string to, params string[] path) {
 		Do(path);
 		Assert.Equal(from, Level);

@@ -35,13 +35,14 @@ public class RaceTests : Play {
 			if (finish == 0 && Output.Contains("pushAccomplishments"))
 				finish = Time.time;
 			return Level == "FinalScene";
-		}, 60);
+		}, 80);
 		int ms = int.Parse(Regex.Match(Output, @"pushAccomplishments\((\d+), LEVEL_1\)").Groups[1].Value);
 		Assert.InRange(ms, (finish - start) * 1000, (finish - start) * 1000 + 20);
 		Assert.Equal(order, manager.RankList);
 		Assert.Equal(4, order.Count);
+		Assert.NotEqual("MyPlayer", order[3]);
 		for (int n = 1; n <= 3; n++)
-			Assert.Equal(data.VecDic1["City"].Count - 1, Field<int>(cars[n], "Index"));
+			Assert.Equal(Field<Dictionary<string, List<Vector3>>>(data, "VecDic" + n)["City"].Count - 1, Field<int>(cars[n], "Index"));
 		Assert.DoesNotContain("Exception", Output);
 	}
 
@@ -49,7 +50,7 @@ public class RaceTests : Play {
 	public void TheResultsShowThePlaceAndTheOpponentsAndTheirButtonsWork() {
 		ToRace();
 		GamePlaySceneManager manager = Manager;
-		Until(() => Level == "FinalScene", 60);
+		Until(() => Level == "FinalScene", 80);
 		Do("wait 0.1");
 		int place = manager.RankList.IndexOf("MyPlayer");
 		Assert.Equal(new[] { "1st", "2nd", "3rd", "4th" }[place], Get<TextMesh>("YouFinished").text);
