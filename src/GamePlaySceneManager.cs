@@ -49,11 +49,12 @@ public class GamePlaySceneManager : MonoBehaviour {
 	void Update () {
 		
 		// Four entrants, the player and three opponents. Three seconds after the last one
-		// finishes, the results scene loads.
+		// finishes, the results scene loads once; the manager then only keeps RankList for it.
 		if(RankList.Count == 4){
 			TimeWait += Time.deltaTime;
 			if(TimeWait > 3f){
 				Application.LoadLevel("FinalScene");
+				enabled = false;
 			}
 		}
 		

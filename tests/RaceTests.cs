@@ -52,6 +52,7 @@ public class RaceTests : Play {
 		GamePlaySceneManager manager = Manager;
 		Until(() => Level == "FinalScene", 80);
 		Do("wait 0.1");
+		Assert.Single(Regex.Matches(Output, "Level FinalScene"));
 		int place = manager.RankList.IndexOf("MyPlayer");
 		Assert.Equal(new[] { "1st", "2nd", "3rd", "4th" }[place], Get<TextMesh>("YouFinished").text);
 		Assert.Null(GameObject.Find("Rank" + (place + 1)));

@@ -94,11 +94,12 @@ namespace UnityEngine {
 				Wake(child.gameObject);
 		}
 
-		// The awake, enabled behaviours of active objects that are not to be destroyed, in the order made.
+		// The awake, enabled behaviours of active objects, in the order made; one that is to be destroyed
+		// still takes part until the end of the frame.
 		static List<MonoBehaviour> Live() {
 			List<MonoBehaviour> live = new List<MonoBehaviour>();
 			foreach (GameObject o in objects)
-				if (o.activeInHierarchy && !doomed.Contains(o))
+				if (o.activeInHierarchy)
 					foreach (Component c in o.components)
 						if (c is MonoBehaviour b && b.enabled && b.awake)
 							live.Add(b);
