@@ -16,14 +16,14 @@ public class ButtonTutorial : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(Input.GetMouseButtonDown(0)) {
-			// The activity indicator starts on any tap, even one that hits nothing.
-			Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Large);
-			Handheld.StartActivityIndicator();
 			RaycastHit2D hit;
 			hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
 			string FromBtn = PlayerPrefs.GetString("FromButton");
 			if (hit.collider != null) {
 				if(hit.collider.gameObject.name == "BackGround"){
+					// The activity indicator starts only on a tap on the background, which loads a scene.
+					Handheld.SetActivityIndicatorStyle(AndroidActivityIndicatorStyle.Large);
+					Handheld.StartActivityIndicator();
 					GameObject.Find("ButtonClick").audio.Play();
 					if(FromBtn == "Tracetutorial")
 						Application.LoadLevel("1_MainMenu");

@@ -269,7 +269,7 @@ public class PlayerCarScript : MonoBehaviour {
 	/// </summary>
 	void ChangeButtonColor(){
 		if(Power_Ecoboost < 255){
-			if(255 - Power_Ecoboost < 1){
+			if(255 - Power_Ecoboost <= 1){
 				Power_Ecoboost = 255;
 			}else if(255 - Power_Ecoboost > 1){
 				Power_Ecoboost += .25f;
@@ -277,7 +277,7 @@ public class PlayerCarScript : MonoBehaviour {
 			EcoboostButton.renderer.material.color =  new Color(1,1,1,Power_Ecoboost/255);
 		}
 		if(Power_ABS < 255){
-			if(255 - Power_ABS < 1){
+			if(255 - Power_ABS <= 1){
 				Power_ABS = 255;
 			}else if(255 - Power_ABS > 1){
 				Power_ABS += .1f;
@@ -285,7 +285,7 @@ public class PlayerCarScript : MonoBehaviour {
 			ABSButton.renderer.material.color =  new Color(1,1,1,Power_ABS/255);
 		}
 		if(Power_Traction < 255){
-			if(255 - Power_Traction < 1){
+			if(255 - Power_Traction <= 1){
 				Power_Traction = 255;
 			}else if(255 - Power_Traction > 1){
 				Power_Traction += .1f;

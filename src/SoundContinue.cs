@@ -7,9 +7,12 @@ public class SoundContinue : MonoBehaviour {
 
     public GameObject Menu_Sound;
     public GameObject GamePlaySound;
+    // Set in Start; a copy that comes with a newly loaded menu scene has not started yet.
+    private bool Started;
 
 	// Use this for initialization
 	void Start () {
+        Started = true;
         DontDestroyOnLoad(this.gameObject);
 
         if(Application.loadedLevelName == "1_MainMenu") {
@@ -24,10 +27,11 @@ public class SoundContinue : MonoBehaviour {
 	}
 
     void OnLevelWasLoaded(int level) {
-        // A copy arrives with each menu scene; destroying the first found keeps only one.
+        // A copy arrives with each menu scene; the copy that has already started destroys the
+        // other, so only the one that plays is kept.
         GameObject[] objs = GameObject.FindGameObjectsWithTag("BackGroundSound");
-        if(objs.Length > 1) {
-            Destroy(objs[0]);
+        if(objs.Length > 1 && Started) {
+            Destroy(objs[0] == gameObject ? objs[1] : objs[0]);
         }
 
         string LevelName = Application.loadedLevelName;

@@ -210,7 +210,7 @@ public class TraceMaker2 : MonoBehaviour {
 						{
 							SpeedPointTemp.Add(SpeedFromProgressBar);
 						}
-						else if(ProgressBar.GetComponent<iGUIProgressBar>().value < 20)
+						else if(ProgressBar.GetComponent<iGUIProgressBar>().value <= 20)
 						{
 							SpeedPointTemp.Add(0.05f);
 						}
