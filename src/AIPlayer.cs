@@ -43,19 +43,17 @@ public partial class AIPlayer : MonoBehaviour
     private float LastSpeed = 0.0f;
     void Awake()
     {
-        // This local Index hides the Index field, so the field's track position stays 0 and is not
-        // set by the saved car choice.
-        int Index = PlayerPrefs.GetInt("MyCarState");
+        int MyCarTexture = PlayerPrefs.GetInt("MyCarState");
         // The saved choice indexes Cars directly; a value outside the array throws at start.
-        renderer.material.mainTexture = Cars[Index];
+        renderer.material.mainTexture = Cars[MyCarTexture];
         // Only choices 0 and 1 swap turning frames; any other choice keeps the inspector's
         // LeftAnim and RightAnim.
-        if (Index == 0)
+        if (MyCarTexture == 0)
         {
             LeftAnim = LeftAnim_Moto;
             RightAnim = RightAnim_Moto;
         }
-        else if (Index == 1)
+        else if (MyCarTexture == 1)
         {
             LeftAnim = LeftAnim_F1;
             RightAnim = RightAnim_F1;
