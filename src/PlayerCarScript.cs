@@ -50,7 +50,7 @@ public class PlayerCarScript : MonoBehaviour {
 	private GameObject DataManager;
 	private float LastSpeed;
 	private int MyCarTexture;
-	private int MyCarColor = 1;
+	private int MyCarColor = (int)CarColorState.White;
 	public GameObject EcoboostButton;
 	private float Power_Ecoboost = 255;
 	public GameObject ABSButton;

@@ -145,7 +145,7 @@ public class SelectionManager : MonoBehaviour {
                 MyTrackState = (TrackState)((int)MyTrackState + 1);
             }else if(MySelectionState == SelectionState.Car && ((int)MyCarState + 1) <= (Cars.Length - 1)){
                 MyCarState = (CarState)((int)MyCarState + 1);
-            }else if(MySelectionState == SelectionState.Lap && ((int)MyLapState + 1) <= 5) {
+            }else if(MySelectionState == SelectionState.Lap && ((int)MyLapState + 1) <= (int)LapState.Five) {
                 MyLapState = (LapState)((int)MyLapState + 1);
             }
             // Called even when the value did not change, so the view and swipe sound still refresh
@@ -158,7 +158,7 @@ public class SelectionManager : MonoBehaviour {
                 MyTrackState = (TrackState)((int)MyTrackState - 1);
             }else if(MySelectionState == SelectionState.Car && ((int)MyCarState - 1) >= 0) {
                 MyCarState = (CarState)((int)MyCarState - 1);
-            }else if(MySelectionState == SelectionState.Lap && ((int)MyLapState - 1) >= 2) {
+            }else if(MySelectionState == SelectionState.Lap && ((int)MyLapState - 1) >= (int)LapState.Two) {
                 MyLapState = (LapState)((int)MyLapState - 1);
             }
             SwitchToTrackCarLap(MySelectionState);
@@ -314,7 +314,7 @@ public class SelectionManager : MonoBehaviour {
             NumberOfLaps.SetActive(true);
             MySelectionState = Mystate;
             // Text is updated only for the valid 2 to 5 range.
-            if((int)MyLapState >= 2 && (int)MyLapState <= 5) {
+            if((int)MyLapState >= (int)LapState.Two && (int)MyLapState <= (int)LapState.Five) {
                 NumberOfLapsText.text = ((int)MyLapState).ToString();
             }
             CamMoveDest = NumberOfLapsTextGameObject.transform.position;
